@@ -1,0 +1,13 @@
+using UnityEngine;
+using System.Collections;
+using UnityEngine.Events;
+
+public abstract class BaseWeatherProvider 
+{
+	public abstract IEnumerator GetFindCityListByString(string LocationName, CityListCallback callback);
+
+	public abstract IEnumerator GetWeatherForecastByCorrditanes(float latitude, float longitude
+		, UnityAction<bool, WeatherData> resultAction);
+
+	public abstract IEnumerator GetTestWeatherForecast(WeatherDataCallback callback);
+}

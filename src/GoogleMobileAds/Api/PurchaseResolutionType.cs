@@ -1,0 +1,13 @@
+/*
+ * Outcome codes passed to RecordResolution, with Failure as zero.
+ */
+namespace GoogleMobileAds.Api
+{
+    public enum PurchaseResolutionType
+    {
+        Failure = 0,
+        Success = 1,
+        Cancelled = 2,
+        InvalidProduct = 3
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Implemented by objects that adjust themselves for a given license type.
+/// </summary>
+public interface ILicenseObject
+{
+    void ExecuteLicense(LicenseType type);
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ParallaxCamera : MonoBehaviour
+{
+	void Start ()
+	{
+	
+	}
+	
+	void Update ()
+	{
+	
+	}
+}

@@ -1,0 +1,33 @@
+using UnityEngine;
+using UnityEngine.Events;
+
+// Collect\manage current provider
+public class ProviderManager : MonoSingleton<ProviderManager>
+{
+    public UnityAction OnLoadingDataAction;
+	public BaseWeatherProvider CurrentWeatherProvider = new OpenWeatherMap_Provider();
+
+	public void GetCityList(string locationName, CityListCallback callback)
+	{
+		StopAllCoroutines();
+		StartCoroutine(CurrentWeatherProvider.GetFindCityListByString(locationName, callback));
+	}
+	
+	public void GetWeatherForecastByCoordinates(LocationData info, UnityAction<bool, WeatherData> callback)
+	{
+		StopAllCoroutines();
+		StartCoroutine(CurrentWeatherProvider.GetWeatherForecastByCorrditanes(info.Latitude, info.Longitude, callback));
+	}
+
+	public void GetWeatherForecastByCoortinates(float latitude, float longitude, UnityAction<bool, WeatherData> callback)
+	{
+		StopAllCoroutines();
+		StartCoroutine(CurrentWeatherProvider.GetWeatherForecastByCorrditanes(latitude, longitude, callback));
+	}
+
+	public void GetTestWeatherForecast(WeatherDataCallback callback)
+	{
+		StopAllCoroutines();
+		StartCoroutine(CurrentWeatherProvider.GetTestWeatherForecast(callback));
+	}
+}
