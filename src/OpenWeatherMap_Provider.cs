@@ -285,6 +285,31 @@ public class OpenWeatherMap_Provider : BaseWeatherProvider
 	public override IEnumerator GetTestWeatherForecast(WeatherDataCallback callback)
 	{
 		yield return null;
+
+		LocationData locationData = MonoSingleton<UserSettings>.Instance.LocationData;
+		WeatherData weatherData = new WeatherData(locationData);
+		weatherData.UpdateTime = DateTime.Now;
+
+		for (int i = 0; i < 4; i++)
+		{
+			WeatherDay weatherDay = new WeatherDay();
+			weatherDay.DayDate = DateTime.Today.AddDays(i);
+			SunsetValue sunset = SunsetSunriceCalculator.Calculate(weatherDay.DayDate, -locationData.Longitude, locationData.Latitude, locationData.UTC);
+			weatherDay.SunsetTime = sunset.sunset;
+			weatherDay.SunriseTime = sunset.sunrise;
+
+			for (int hour = 0; hour < 24; hour += 6)
+			{
+				WeatherCard weatherCard = new WeatherCard();
+				weatherCard.Randomize();
+				weatherCard.Date = weatherDay.DayDate.AddHours(hour);
+				weatherCard.SetCardTime(hour);
+				weatherDay.AddCard(weatherCard);
+			}
+			weatherData.AddDayToList(weatherDay);
+		}
+
+		callback(true, weatherData);
 	}
 
 	private WeatherCard ParseNodeToWeatherCard(XmlNode firstForecast)
@@ -355,7 +380,7 @@ public class OpenWeatherMap_Provider : BaseWeatherProvider
 					}
 					else
 					{
-						precipitation = (prec > 10) ? PrecipitationType.Snow : PrecipitationType.Freezing_rain;
+						precipitation = (prec > 10) ? PrecipitationType.SnowHigh : PrecipitationType.SnowRain;
 					}
 
 					weatherCardData.PrecipitationType = precipitation;

@@ -10,7 +10,7 @@ public class aWeatherTools
         return output;
     }
 
-    public static System.DateTime CalculateForecastTime(XmlNode forecast, bool offsetUTC)
+    public static System.DateTime CalculateForecastTime(XmlNode forecast, bool useUTC)
     {
         string attr = forecast.Attributes.GetNamedItem("from").Value;
         System.DateTime outputDate = System.DateTime.Parse(attr.Replace('T', ' ').Replace('-', '/'));
