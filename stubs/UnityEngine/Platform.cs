@@ -87,8 +87,7 @@ namespace UnityEngine
         internal static void Unload() { prefs = null; }
 
         public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { return Prefs.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : defaultValue; }
+        public static int GetInt(string key) { return Prefs.TryGetValue(key, out var v) && int.TryParse(v, out var i) ? i : 0; }
         public static void SetInt(string key, int value) { Prefs[key] = value.ToString(CultureInfo.InvariantCulture); }
         public static string GetString(string key) { return Prefs.TryGetValue(key, out var v) ? v : string.Empty; }
         public static void SetString(string key, string value) { Prefs[key] = value; }
@@ -151,8 +150,6 @@ namespace UnityEngine
             else
                 status = Setting == "no-fix" ? LocationServiceStatus.Initializing : LocationServiceStatus.Failed;
         }
-
-        public void Stop() { status = LocationServiceStatus.Stopped; }
     }
 
     public class TextAsset : Object
@@ -162,8 +159,6 @@ namespace UnityEngine
     }
 
     public class ScriptableObject : Object { }
-
-    public class Texture : Object { }
 
     public class Sprite : Object { }
 
@@ -236,12 +231,9 @@ namespace UnityEngine
 
         public WWW(string url)
         {
-            this.url = url;
             fetch = Fetch(url);
         }
 
-        public string url { get; private set; }
-        public bool isDone { get { return fetch.IsCompleted; } }
         public string text { get { return fetch.Result.text; } }
         public string error { get { return fetch.Result.error; } }
 
