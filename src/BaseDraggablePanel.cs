@@ -81,6 +81,7 @@ public class BaseDraggablePanel : MonoBehaviour, IBeginDragHandler, IDragHandler
     public void HidePanel()
     {
         isShow = false;
+        StopAllCoroutines();
         StartCoroutine(_panelMover.MoveObjectToMinValue());
     }
 

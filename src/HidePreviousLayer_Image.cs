@@ -19,16 +19,18 @@ public class HidePreviousLayer_Image : MonoBehaviour {
     public IEnumerator FadeImage(float alphaValue)
     {
         Color startColor = HideImage.color;
+        float t = 0f;
 
         while (Mathf.Abs(HideImage.color.a - alphaValue) > 0.01f)
         {
+            t += Time.deltaTime;
             HideImage.color = Color.Lerp(startColor,
                     new Color(
                         HideImage.color.r,
                         HideImage.color.g,
                         HideImage.color.b,
                         alphaValue),
-                    Time.time);
+                    t);
             yield return new WaitForEndOfFrame();
         }
     }

@@ -69,7 +69,7 @@ public class LocalizationWeather : MonoSingleton<LocalizationWeather>
 				value = (string)localTable[pair.Key];
 			}
 
-			retVal = retVal + "<string name=\"" + (string)pair.Key + "\">" + value + "</string>\n"; 
+			retVal = retVal + "<string name=\"" + (string)pair.Key + "\">" + System.Security.SecurityElement.Escape(value) + "</string>\n"; 
 		}
 
 		retVal += "</resources>";
@@ -89,7 +89,7 @@ public class LocalizationWeather : MonoSingleton<LocalizationWeather>
 
 			return (string)defaultTable[key];
 		}
-		return key.ToUpperInvariant();
+		return key == null ? string.Empty : key.ToUpperInvariant();
 	}
 
 	public string GetPressureUnits(PressureUnit unitType)

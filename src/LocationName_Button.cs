@@ -24,6 +24,7 @@ public class LocationName_Button : MonoBehaviour, IUIUpdatable
 
     public void UpdateUI()
     {
+        if (MonoSingleton<WeatherManager>.Instance.CurrentWeatherData == null) return;
         LocationNameText.text = MonoSingleton<WeatherManager>.Instance
             .CurrentWeatherData.LocationData.Name;
     }

@@ -41,7 +41,7 @@ public class MainTextureOffsetMovement : MonoBehaviour
     {
         while (true)
         {
-            if (XSpeed > 0 || YSpeed > 0)
+            if (XSpeed != 0 || YSpeed != 0)
             {
                 _offset.x += Time.deltaTime * XSpeed;
                 _offset.y += Time.deltaTime * YSpeed;

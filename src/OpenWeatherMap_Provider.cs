@@ -6,6 +6,7 @@ using System.Xml;
 using System.Linq;
 using System;
 using System.Text;
+using System.Globalization;
 using UnityEngine.Events;
 
 public class OpenWeatherMap_Provider : BaseWeatherProvider
@@ -46,8 +47,8 @@ public class OpenWeatherMap_Provider : BaseWeatherProvider
 				}
 
 				info.Country = country.Item(i).FirstChild.Value;
-				info.Latitude = float.Parse(coord.Item(i).Attributes.GetNamedItem("lat").Value);
-				info.Longitude = float.Parse(coord.Item(i).Attributes.GetNamedItem("lon").Value);
+				info.Latitude = float.Parse(coord.Item(i).Attributes.GetNamedItem("lat").Value, CultureInfo.InvariantCulture);
+				info.Longitude = float.Parse(coord.Item(i).Attributes.GetNamedItem("lon").Value, CultureInfo.InvariantCulture);
 				locationList.Add(info);
 			}
 		}
@@ -87,8 +88,8 @@ public class OpenWeatherMap_Provider : BaseWeatherProvider
 	public override IEnumerator GetWeatherForecastByCorrditanes(float latitude, float longitude
 		, UnityAction<bool, WeatherData> resultAction)
 	{
-		string lat = "?lat=" + latitude;
-		string lon = "&lon=" + longitude;
+		string lat = "?lat=" + latitude.ToString(CultureInfo.InvariantCulture);
+		string lon = "&lon=" + longitude.ToString(CultureInfo.InvariantCulture);
 		string dev_id = "&APPID=" + (MonoSingleton<LicenseManager>.Instance.IsPro ? "YOUR_OPENWEATHERMAP_PRO_APPID" : "YOUR_OPENWEATHERMAP_APPID");
 		string resultType = "&mode=xml";
 		string metricSystem = "&units=metric";
@@ -135,7 +136,7 @@ public class OpenWeatherMap_Provider : BaseWeatherProvider
             var localDateTime = DateTime.UtcNow;
             Int64 utcLong = -localDateTime.Ticks;
             localDateTime = DateTime.Now;
-            float offsetFromUtc = (utcLong + localDateTime.Ticks) / TimeSpan.TicksPerSecond / 60 / 60;
+            float offsetFromUtc = (float)Math.Round((double)(utcLong + localDateTime.Ticks) / TimeSpan.TicksPerMinute) / 60;
             locationData.UTC = offsetFromUtc;
 
             //Init new structure of WeatherData
@@ -216,8 +217,8 @@ public class OpenWeatherMap_Provider : BaseWeatherProvider
 
                 case "location":
                     // Location cordinates
-                    locationData.Latitude = float.Parse(node.Attributes.GetNamedItem("latitude").Value);
-                    locationData.Longitude = float.Parse(node.Attributes.GetNamedItem("longitude").Value);
+                    locationData.Latitude = float.Parse(node.Attributes.GetNamedItem("latitude").Value, CultureInfo.InvariantCulture);
+                    locationData.Longitude = float.Parse(node.Attributes.GetNamedItem("longitude").Value, CultureInfo.InvariantCulture);
                     break;
             }
         }
@@ -337,22 +338,22 @@ public class OpenWeatherMap_Provider : BaseWeatherProvider
 
 				case "windSpeed":
 					// Converting from m/s to km/h
-					float speed = 3.6f * float.Parse(node.Attributes.GetNamedItem("mps").Value);
+					float speed = 3.6f * float.Parse(node.Attributes.GetNamedItem("mps").Value, CultureInfo.InvariantCulture);
 					weatherCardData.WindSpeed = speed;
 					break;
 
 				case "temperature":
-					int temp = (int)Math.Round(float.Parse(node.Attributes.GetNamedItem("value").Value));
+					int temp = (int)Math.Round(float.Parse(node.Attributes.GetNamedItem("value").Value, CultureInfo.InvariantCulture));
 					weatherCardData.Temperature = temp;
 					break;
 
 				case "pressure":
-					float pressure = float.Parse(node.Attributes.GetNamedItem("value").Value);
+					float pressure = float.Parse(node.Attributes.GetNamedItem("value").Value, CultureInfo.InvariantCulture);
 					weatherCardData.Pressure = Mathf.Round(pressure);
 					break;
 
 				case "humidity":
-					int humidity = (int)Math.Round(float.Parse(node.Attributes.GetNamedItem("value").Value));
+					int humidity = (int)Math.Round(float.Parse(node.Attributes.GetNamedItem("value").Value, CultureInfo.InvariantCulture));
 					weatherCardData.Humidity = humidity;
 					break;
 
@@ -367,7 +368,7 @@ public class OpenWeatherMap_Provider : BaseWeatherProvider
 					if(attributesNum == 0)
 						break;
 
-					float prec = float.Parse(node.Attributes.GetNamedItem("value").Value);
+					float prec = float.Parse(node.Attributes.GetNamedItem("value").Value, CultureInfo.InvariantCulture);
 					PrecipitationType precipitation = PrecipitationType.None;
 
 					if(node.Attributes.GetNamedItem("type").Value.Contains("rain"))

@@ -28,7 +28,7 @@ public class PanelXAxisMover: BasePanelMover
     public override IEnumerator MoveObjectToDefalutValue()
     {
         float newposition = DefaultPosition;
-        while (PanelTransform.position.y - DefaultPosition < 2f)
+        while (Mathf.Abs(PanelTransform.anchoredPosition.y - newposition) > 1f)
         {
             MoveToPosition(newposition);
             yield return new WaitForEndOfFrame();

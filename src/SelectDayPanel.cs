@@ -16,6 +16,7 @@ public class SelectDayPanel : MonoBehaviour, IUIUpdatable
 
     public void UpdateUI()
     {
+        if (WeatherManager.Instance.CurrentWeatherData == null) return;
         List<WeatherDay> lst = WeatherManager.Instance.CurrentWeatherData.WeatherDaysList;
         for (int i = 0; i < selectDayButtonList.Count; i++)
         {

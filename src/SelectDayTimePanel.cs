@@ -16,15 +16,18 @@ public class SelectDayTimePanel : MonoBehaviour, IUIUpdatable
 
     public void UpdateUI()
     {
+        if (WeatherManager.Instance.CurrentWeatherData == null) return;
         List<WeatherDay> lst = WeatherManager.Instance.CurrentWeatherData.WeatherDaysList;
         WeatherDay weatherDay = WeatherManager.Instance.CurrentWeatherDay;
 
         int currentWeatherDayIndex = lst.IndexOf(weatherDay);
+        // The last day has no next day to take a missing card from.
+        WeatherDay nextWeatherDay = currentWeatherDayIndex + 1 < lst.Count ? lst[currentWeatherDayIndex + 1] : new WeatherDay();
 
         WeatherCard nightWeatherCard = weatherDay.GetWeatherCard(DayTime.Night);
-        WeatherCard morningWeatherCard = weatherDay.GetWeatherCard(DayTime.Morning) ?? lst[currentWeatherDayIndex + 1].GetWeatherCard(DayTime.Morning);
-        WeatherCard dayWeatherCard = weatherDay.GetWeatherCard(DayTime.Day) ?? lst[currentWeatherDayIndex + 1].GetWeatherCard(DayTime.Day);
-        WeatherCard eveningWeatherCard = weatherDay.GetWeatherCard(DayTime.Evening) ?? lst[currentWeatherDayIndex + 1].GetWeatherCard(DayTime.Evening);
+        WeatherCard morningWeatherCard = weatherDay.GetWeatherCard(DayTime.Morning) ?? nextWeatherDay.GetWeatherCard(DayTime.Morning);
+        WeatherCard dayWeatherCard = weatherDay.GetWeatherCard(DayTime.Day) ?? nextWeatherDay.GetWeatherCard(DayTime.Day);
+        WeatherCard eveningWeatherCard = weatherDay.GetWeatherCard(DayTime.Evening) ?? nextWeatherDay.GetWeatherCard(DayTime.Evening);
 
         int nightTemperature = (nightWeatherCard == null) ? 0 : nightWeatherCard.GetTemperature();
         int morningTemperature = (morningWeatherCard == null) ? 0 : morningWeatherCard.GetTemperature();
@@ -33,23 +36,23 @@ public class SelectDayTimePanel : MonoBehaviour, IUIUpdatable
 
         if (nightWeatherCard == null)
         {
-            nightWeatherCard = lst[currentWeatherDayIndex + 1].GetWeatherCard(DayTime.Night);
-            nightTemperature = nightWeatherCard.GetTemperature();
+            nightWeatherCard = nextWeatherDay.GetWeatherCard(DayTime.Night);
+            nightTemperature = (nightWeatherCard == null) ? 0 : nightWeatherCard.GetTemperature();
         }
         if (morningWeatherCard == null)
         {
-            morningWeatherCard = lst[currentWeatherDayIndex + 1].GetWeatherCard(DayTime.Morning);
-            morningTemperature = morningWeatherCard.GetTemperature();
+            morningWeatherCard = nextWeatherDay.GetWeatherCard(DayTime.Morning);
+            morningTemperature = (morningWeatherCard == null) ? 0 : morningWeatherCard.GetTemperature();
         }
         if (dayWeatherCard == null)
         {
-            dayWeatherCard = lst[currentWeatherDayIndex + 1].GetWeatherCard(DayTime.Day);
-            dayTemperature = dayWeatherCard.GetTemperature();
+            dayWeatherCard = nextWeatherDay.GetWeatherCard(DayTime.Day);
+            dayTemperature = (dayWeatherCard == null) ? 0 : dayWeatherCard.GetTemperature();
         }
         if (eveningWeatherCard == null)
         {
-            eveningWeatherCard = lst[currentWeatherDayIndex + 1].GetWeatherCard(DayTime.Evening);
-            eveningTemperature = eveningWeatherCard.GetTemperature();
+            eveningWeatherCard = nextWeatherDay.GetWeatherCard(DayTime.Evening);
+            eveningTemperature = (eveningWeatherCard == null) ? 0 : eveningWeatherCard.GetTemperature();
         }
 
         selectQuarterButtons[0].UpdateButton(nightWeatherCard, nightTemperature);

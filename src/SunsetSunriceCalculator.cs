@@ -187,7 +187,7 @@ public class SunsetSunriceCalculator
         return (h > 9 ? string.Empty : "0") + h + ':' + (m > 9 ? string.Empty : "0") + m + ':' + (s > 9 ? string.Empty : "0") + s;
     }
 
-    //-------- utc - UTC offset in hours; lam - East longitude; phi - North latitude
+    //-------- utc - UTC offset in hours; lam - West longitude (callers pass minus the east longitude); phi - North latitude
     public static SunsetValue Calculate(System.DateTime d, double longitude, double latitude, double UTC)
     {
         var mjd = SunsetSunriceCalculator.MJD(d);
@@ -245,12 +245,15 @@ public class SunsetSunriceCalculator
             value.sunset = sets ? WHM(set) : "----- ";
         }
         else
-            if (vis) value.sunrise = "   always visible "; else value.sunset = "  always invisible";
+            if (vis) value.sunrise = value.sunset = "   always visible "; else value.sunrise = value.sunset = "  always invisible";
 
         // Removes Length − 5 characters from index 5, keeping HH:MM; the six-character "----- "
-        // becomes "-----".
-        value.sunrise = value.sunrise.Remove(5, value.sunrise.Length + 1 - 6);
-        value.sunset = value.sunset.Remove(5, value.sunset.Length + 1 - 6);
+        // becomes "-----". The always visible/invisible texts are kept whole.
+        if (rises || sets)
+        {
+            value.sunrise = value.sunrise.Remove(5, value.sunrise.Length + 1 - 6);
+            value.sunset = value.sunset.Remove(5, value.sunset.Length + 1 - 6);
+        }
 
         return value;
     }

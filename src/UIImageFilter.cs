@@ -19,6 +19,11 @@ using UnityEngine.UI;
             _filterImage.material = _filterMaterial;
         }
 
+        private void OnDestroy()
+        {
+            Destroy(_filterMaterial);
+        }
+
         public Image FilterImage
         {
             get { return _filterImage; }

@@ -274,7 +274,7 @@ using UnityEngine;
             _windSpeed = UnityEngine.Random.Range(0, 30);
             _moonSpace = UnityEngine.Random.Range(0, 100);
            
-            switch (UnityEngine.Random.Range(0, 5))
+            switch (UnityEngine.Random.Range(0, 4))
             {
                 case 0:
                     _windDirection = "N";
@@ -290,7 +290,7 @@ using UnityEngine;
                     break;
             }
 
-            switch (UnityEngine.Random.Range(0, 5))
+            switch (UnityEngine.Random.Range(0, 4))
             {
                 case 0:
                     _cloudType = CloudType.NoCloud;

@@ -5,6 +5,7 @@
  * there is none. LockPanel replaces the heading with the Pro-only text.
  */
 using System;
+using System.Globalization;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,10 +16,10 @@ public class WeatherCardTitlePanel : MonoBehaviour, IUIUpdatable
     public void Start()
     {
         var day = MonoSingleton<LocalizationWeather>.Instance.GetTextByString("today_day");
-        // The month key is built from the current culture's month name, e.g. "mon_march" under
-        // English, so other cultures produce keys in their own language.
-        var mon = MonoSingleton<LocalizationWeather>.Instance.GetTextByString("mon_" + DateTime.Now.Date.ToString("MMMM").ToLower());
-        var dayNumber = DateTime.Now.ToString("dd");
+        // The month key is built from the invariant culture's month name, e.g. "mon_march", whatever
+        // the device's culture.
+        var mon = MonoSingleton<LocalizationWeather>.Instance.GetTextByString("mon_" + DateTime.Now.Date.ToString("MMMM", CultureInfo.InvariantCulture).ToLower());
+        var dayNumber = DateTime.Now.ToString("dd", CultureInfo.InvariantCulture);
 
         DayDiscription.text = string.Format("{0} {1} {2}", day, dayNumber, mon);
 
@@ -65,8 +66,8 @@ public class WeatherCardTitlePanel : MonoBehaviour, IUIUpdatable
 
             // The time key comes from the enum name, e.g. DayTime.Evening gives "time_evening".
             time = MonoSingleton<LocalizationWeather>.Instance.GetTextByString("time_" + card.DayTime.ToString().ToLower());
-            mon = MonoSingleton<LocalizationWeather>.Instance.GetTextByString("mon_" + card.Date.ToString("MMMM").ToLower());
-            dayNumber = card.Date.ToString("dd");
+            mon = MonoSingleton<LocalizationWeather>.Instance.GetTextByString("mon_" + card.Date.ToString("MMMM", CultureInfo.InvariantCulture).ToLower());
+            dayNumber = card.Date.ToString("dd", CultureInfo.InvariantCulture);
 
 
             // Produces day word, two-digit day, month text, comma, then time text; e.g. a card for

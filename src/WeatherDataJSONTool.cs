@@ -22,7 +22,7 @@ public class WeatherDataJSONTool
         JSONObject jsonObject = new JSONObject();
         jsonObject.put("location", LocationDataToJSON(weatherData.LocationData));
         // WeatherManager's freshness check relies on this value after a reload.
-        jsonObject.put("updatetime", weatherData.UpdateTime.ToString(TIME_FORMAT));
+        jsonObject.put("updatetime", weatherData.UpdateTime.ToString(TIME_FORMAT, CultureInfo.InvariantCulture));
 
         JSONArray weatherDaysJson = new JSONArray();
         foreach (var weatherDay in weatherData.WeatherDaysList)
@@ -38,11 +38,11 @@ public class WeatherDataJSONTool
         JSONObject jsonObject = new JSONObject();
         jsonObject.put("name", info.Name);
         jsonObject.put("country", info.Country);
-        // Written with the current culture and read back by float.Parse under the current culture,
-        // so both must use the same decimal separator.
-        jsonObject.put("latitude", info.Latitude.ToString());
-        jsonObject.put("longitude", info.Longitude.ToString());
-        jsonObject.put("utc", info.UTC.ToString());
+        // Written and read back with the invariant culture, so a change of device language keeps
+        // them readable.
+        jsonObject.put("latitude", info.Latitude.ToString(CultureInfo.InvariantCulture));
+        jsonObject.put("longitude", info.Longitude.ToString(CultureInfo.InvariantCulture));
+        jsonObject.put("utc", info.UTC.ToString(CultureInfo.InvariantCulture));
         return jsonObject;
     }
 
@@ -50,7 +50,7 @@ public class WeatherDataJSONTool
     {
         JSONObject weatherDayJson = new JSONObject();
 
-        weatherDayJson.put("date", weatherDay.DayDate.ToString(TIME_FORMAT));
+        weatherDayJson.put("date", weatherDay.DayDate.ToString(TIME_FORMAT, CultureInfo.InvariantCulture));
         // Sunrise and sunset are already strings and are stored unchanged.
         weatherDayJson.put("sunrise", weatherDay.SunriseTime);
         weatherDayJson.put("sunset", weatherDay.SunsetTime);
@@ -71,17 +71,17 @@ public class WeatherDataJSONTool
     {
         JSONObject cardJSON = new JSONObject();
 
-        cardJSON.put("date", weatherCard.Date.ToString(TIME_FORMAT));
+        cardJSON.put("date", weatherCard.Date.ToString(TIME_FORMAT, CultureInfo.InvariantCulture));
         cardJSON.put("daytime", weatherCard.DayTime.ToString());
-        cardJSON.put("humidity", weatherCard.Humidity.ToString());
-        cardJSON.put("pressure", weatherCard.Pressure.ToString());
-        cardJSON.put("temperature", weatherCard.Temperature.ToString());
+        cardJSON.put("humidity", weatherCard.Humidity.ToString(CultureInfo.InvariantCulture));
+        cardJSON.put("pressure", weatherCard.Pressure.ToString(CultureInfo.InvariantCulture));
+        cardJSON.put("temperature", weatherCard.Temperature.ToString(CultureInfo.InvariantCulture));
         // Wind direction and description are stored as raw strings; every other field goes through
         // ToString, because the parser casts each value to string.
         cardJSON.put("winddirection", weatherCard.WindDirection);
         // The key "windstrong" carries WindSpeed, and the parser reads that same key.
-        cardJSON.put("windstrong", weatherCard.WindSpeed.ToString());
-        cardJSON.put("windgusts", weatherCard.WindGusts.ToString());
+        cardJSON.put("windstrong", weatherCard.WindSpeed.ToString(CultureInfo.InvariantCulture));
+        cardJSON.put("windgusts", weatherCard.WindGusts.ToString(CultureInfo.InvariantCulture));
         cardJSON.put("description", weatherCard.Description);
         cardJSON.put("cloudtype", weatherCard.CloudType.ToString());
         cardJSON.put("precipitation", weatherCard.PrecipitationType.ToString());
@@ -123,9 +123,9 @@ public class WeatherDataJSONTool
             string country = (string) jsonObject.get("country");
             // All fields are read before the object is built, so any failure leaves the result
             // null rather than half-filled.
-            float latitude = float.Parse((string)jsonObject.get("latitude"));
-            float longitude = float.Parse((string)jsonObject.get("longitude"));
-            float utc = float.Parse((string) jsonObject.get("utc"));
+            float latitude = float.Parse((string)jsonObject.get("latitude"), CultureInfo.InvariantCulture);
+            float longitude = float.Parse((string)jsonObject.get("longitude"), CultureInfo.InvariantCulture);
+            float utc = float.Parse((string) jsonObject.get("utc"), CultureInfo.InvariantCulture);
             locationInfo = new LocationData() {Name = name, Country = country, Latitude = latitude, Longitude = longitude, UTC = utc};
         }
         catch (Exception e)
@@ -149,10 +149,10 @@ public class WeatherDataJSONTool
         {
             var weatherDayJson = weatherCardsJsonArray.get(i);
             JSONObject jsonObject1 = (JSONObject) weatherDayJson;
-            // A card that fails to parse comes back null and is still added, so the list keeps one
-            // entry per JSON element.
+            // A card that fails to parse comes back null and is left out of the day's list.
             WeatherCard parseWeatherCardFromJSON = ParseWeatherCardFromJSON(jsonObject1);
-            weatherCards.Add(parseWeatherCardFromJSON);
+            if (parseWeatherCardFromJSON != null)
+                weatherCards.Add(parseWeatherCardFromJSON);
         }
         wd.WeatherCardsList = weatherCards;
         // The day's date is parsed after its cards, and a bad date throws out of this method.
@@ -174,11 +174,12 @@ public class WeatherDataJSONTool
             DayTime cardDayTime = (DayTime) Enum.Parse(typeof (DayTime), (string) jsonObject.get("daytime"));
             // Humidity and temperature must be integer strings; a value such as "21.5" throws, and
             // the card becomes null.
-            int humidity = int.Parse((string)jsonObject.get("humidity"));
-            float pressure = float.Parse((string)jsonObject.get("pressure"));
-            int temperature = int.Parse((string)jsonObject.get("temperature"));
+            int humidity = int.Parse((string)jsonObject.get("humidity"), CultureInfo.InvariantCulture);
+            float pressure = float.Parse((string)jsonObject.get("pressure"), CultureInfo.InvariantCulture);
+            int temperature = int.Parse((string)jsonObject.get("temperature"), CultureInfo.InvariantCulture);
             string windDir = (string) jsonObject.get("winddirection");
-            float windStrong = float.Parse((string)jsonObject.get("windstrong"));
+            float windStrong = float.Parse((string)jsonObject.get("windstrong"), CultureInfo.InvariantCulture);
+            float windGusts = float.Parse((string)jsonObject.get("windgusts"), CultureInfo.InvariantCulture);
             string description = (string) jsonObject.get("description");
             CloudType cloudtype =
                 (CloudType) Enum.Parse(typeof (CloudType), (string) jsonObject.get("cloudtype"));
@@ -194,7 +195,7 @@ public class WeatherDataJSONTool
             weatherCard.Humidity = humidity;
             weatherCard.WindDirection = windDir;
             weatherCard.WindSpeed = windStrong;
-            weatherCard.WindGusts = 0;
+            weatherCard.WindGusts = windGusts;
             weatherCard.Description = description;
             weatherCard.CloudType = cloudtype;
             weatherCard.PrecipitationType = precipitationType;

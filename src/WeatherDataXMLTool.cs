@@ -7,7 +7,7 @@ public class WeatherDataXMLTool
     public static XmlDocument ConvertDataInXML(WeatherData data)
     {
         XmlDocument output = new XmlDocument();
-        output.CreateXmlDeclaration("1.0", "UTF-8", null);
+        output.AppendChild(output.CreateXmlDeclaration("1.0", "UTF-8", null));
 
         XmlElement root = output.CreateElement("WeatherData");
         output.AppendChild(root);
@@ -37,7 +37,7 @@ public class WeatherDataXMLTool
     public static XmlDocument ConvertDataInXML1(WeatherData data)
     {
         XmlDocument output = new XmlDocument();
-        output.CreateXmlDeclaration("1.0", "UTF-8", null);
+        output.AppendChild(output.CreateXmlDeclaration("1.0", "UTF-8", null));
 
         XmlNode root = output.CreateElement("WeatherData");
         output.AppendChild(root);

@@ -29,9 +29,6 @@ using UnityEngine;
             set { _sunsetTime = value; }
         }
 
-        /// <summary>
-        /// May hold null entries: a saved card that fails to parse keeps its place as null.
-        /// </summary>
         public List<WeatherCard> WeatherCardsList
         {
             get { return _weatherCardsList; }

@@ -17,7 +17,7 @@ public class WeatherIconManager : MonoSingleton<WeatherIconManager>
         Sprite tmp = iconNA;
 
         // Falls back to the first non-null card when the day has no Day-time card.
-        WeatherCard card = day.GetWeatherCard(DayTime.Day) ?? day.GetFirstNotNullableCard();
+        WeatherCard card = day == null ? null : day.GetWeatherCard(DayTime.Day) ?? day.GetFirstNotNullableCard();
 
         if (day != null && card != null)
         {

@@ -215,11 +215,13 @@ public class WeatherManager : MonoSingleton<WeatherManager>
     public void SetCurrentWeatherCard(DayTime dayTime)
     {
         // If the selected day has no card for dayTime, the card is taken from the next day in the
-        // list while the selected day stays unchanged.
+        // list while the selected day stays unchanged. The last day has none after it, so the
+        // selection stays as it was.
         var weatherCard = _currentWeatherDay.GetWeatherCard(dayTime);
         if (weatherCard == null)
         {
             var indexOfDay = CurrentWeatherData.WeatherDaysList.IndexOf(CurrentWeatherDay);
+            if (indexOfDay + 1 == CurrentWeatherData.WeatherDaysList.Count) return;
             weatherCard = CurrentWeatherData.WeatherDaysList[indexOfDay + 1].GetWeatherCard(dayTime);
         }
         _currentWeatherCard = weatherCard;

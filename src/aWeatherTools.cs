@@ -13,7 +13,7 @@ public class aWeatherTools
     public static System.DateTime CalculateForecastTime(XmlNode forecast, bool useUTC)
     {
         string attr = forecast.Attributes.GetNamedItem("from").Value;
-        System.DateTime outputDate = System.DateTime.Parse(attr.Replace('T', ' ').Replace('-', '/'));
+        System.DateTime outputDate = System.DateTime.Parse(attr.Replace('T', ' ').Replace('-', '/'), System.Globalization.CultureInfo.InvariantCulture);
 
         return outputDate;
     }

@@ -31,6 +31,7 @@ public abstract class AppTest : IDisposable
         Env("UNITY_DATA_PATH", Data);
         Env("LANG", null);
         Env("DEVICE_LOCATION", null);
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     }
 
     public void Dispose()

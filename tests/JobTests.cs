@@ -25,6 +25,7 @@ public class JobTests : AppTest
         Assert.Contains("\"SpeedUnit\":\"MeterS\"", settings);
         Assert.Contains("\"PressureUnit\":\"hPa\"", settings);
         Assert.Contains("\"TemperatureUnit\":\"Celsius\"", settings);
+        Assert.DoesNotContain("at GlobalEventSystem.OnUpdateUI_Call", Run("click FindLocation_Back_Button", "tap Temperature_Text"));
 
         Save(Forecast(DateTime.Now.AddDays(-1)));
         Scene.Load();
@@ -53,6 +54,11 @@ public class JobTests : AppTest
 
         Serve(null, () => screen = Run("type Search_Input Paris", "submit Search_Input", "show"));
         Assert.Equal("Server problem. Try again later", Text(screen, "Result_Text"));
+
+        Env("LANG", "ru_RU.UTF-8");
+        Start();
+        screen = Run("type Search_Input Lon", "submit Search_Input", "show");
+        Assert.Equal(2, Regex.Matches(screen, "City_Button\\(Clone\\)/Location_Text: \"London\"").Count);
     }
 
     [Fact]
@@ -82,6 +88,12 @@ public class JobTests : AppTest
             Assert.Matches("^sprite [01]", Line(screen, part + "_Icon"));
         }
         Assert.Contains("\"name\":\"London\"", File.ReadAllText(SavedFile("WeatherData")));
+
+        Env("LANG", "th_TH.UTF-8");
+        Env("UNITY_DATA_PATH", Path.Combine(Data, "th"));
+        Start();
+        screen = Run("type Search_Input Lon", "submit Search_Input", "click City_Button(Clone)", "show");
+        Assert.Matches("^Today ", Text(screen, "CardTitle_Text"));
     }
 
     [Fact]
@@ -97,6 +109,11 @@ public class JobTests : AppTest
         var screen = Run("click Locate_Button", "show");
         Assert.Equal("San Francisco", Text(screen, "LocationName_Text"));
         Assert.Null(Line(screen, "Search_Input"));
+
+        Env("LANG", "ru_RU.UTF-8");
+        Env("UNITY_DATA_PATH", Path.Combine(Data, "ru"));
+        Start();
+        Assert.Equal("San Francisco", Text(Run("click Locate_Button", "show"), "LocationName_Text"));
     }
 
     [Fact]
@@ -171,6 +188,15 @@ public class JobTests : AppTest
         var night = Run("click Night_Button", "show");
         Assert.EndsWith(", night", Text(night, "CardTitle_Text"));
         Assert.NotNull(Line(night, "Stars"));
+
+        var forecast = Forecast(DateTime.Now);
+        forecast.WeatherDaysList[3].WeatherCardsList.RemoveAt(3);
+        Save(forecast);
+        Start();
+        typeof(LicenseManager).GetField("_licenseType", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(LicenseManager.Instance, LicenseType.Pro);
+        var output = Run("click Day4_Button", "click Evening_Button", "show");
+        Assert.DoesNotContain("Exception", output);
+        Assert.EndsWith(", morning", Text(output, "CardTitle_Text"));
     }
 
     [Fact]
@@ -308,7 +334,9 @@ public class JobTests : AppTest
         Assert.Equal("Version 1.0", Text(Run("click Menu_Button", "click Settings_Button", "show"), "Version_Text"));
 
         Env("LANG", "ru_RU.UTF-8");
-        Assert.Equal("Выберите место", Text(Start(), "LocationName_Text"));
+        var screen = Start();
+        Assert.Equal("Выберите место", Text(screen, "LocationName_Text"));
+        Assert.Matches("^Сегодня \\d\\d [а-я]+$", Text(screen, "CardTitle_Text"));
         Assert.Equal("Введите не менее 3 букв названия города", Text(Run("type Search_Input Lo", "submit Search_Input", "show"), "Result_Text"));
         Assert.Equal("Версия 1.0", Text(Run("click Menu_Button", "click Settings_Button", "show"), "Version_Text"));
     }
@@ -350,6 +378,14 @@ public class JobTests : AppTest
         var again = Start();
         foreach (var name in new[] { "LocationName_Text", "Temperature_Text", "Wind_Text", "Day1_Temperature", "Evening_Temperature" })
             Assert.Equal(Text(screen, name), Text(again, name));
+
+        Env("LANG", "fi_FI.UTF-8");
+        Env("UNITY_DATA_PATH", Path.Combine(Data, "fi"));
+        Start();
+        Run("type Search_Input Lon", "submit Search_Input", "click City_Button(Clone)", "quit");
+        Serve(null, () => again = Start());
+        Assert.Equal("London", Text(again, "LocationName_Text"));
+        Assert.Matches(@"^[+−]?\d+°C$", Text(again, "Temperature_Text"));
     }
 
     [Fact]
@@ -358,5 +394,9 @@ public class JobTests : AppTest
         var sun = SunsetSunriceCalculator.Calculate(new DateTime(2024, 6, 21), 0.1257, 51.5085, 0);
         AssertMinutes("03:43", sun.sunrise);
         AssertMinutes("20:21", sun.sunset);
+
+        var polarNight = SunsetSunriceCalculator.Calculate(new DateTime(2024, 12, 21), -18.96, 69.65, 1);
+        Assert.Equal("  always invisible", polarNight.sunrise);
+        Assert.Equal("  always invisible", polarNight.sunset);
     }
 }

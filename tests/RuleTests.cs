@@ -64,7 +64,7 @@ public class RuleTests : AppTest
     }
 
     [Fact]
-    public void ForecastParse_ConvertsSlotValues_AndBandsRainAndSnow()
+    public void ForecastParse_ConvertsSlotValues_AndBandsRainAndSnow_TakesTheDeviceUtcOffsetToTheMinute()
     {
         string[] precipitation = { "value=\"5\" type=\"rain\"", "value=\"15\" type=\"rain\"", "value=\"25\" type=\"rain\"", "value=\"5\" type=\"snow\"", "value=\"15\" type=\"snow\"", "" };
         var (ok, data) = Parse(ForecastXml(new DateTime(2024, 6, 21), i => Slot("10.6", i / 2 < 6 ? precipitation[i / 2] : "", "211", "", "80")));
@@ -83,6 +83,12 @@ public class RuleTests : AppTest
         Assert.Equal(CloudType.Storm, card.CloudType);
         Assert.Equal("Testville", data.LocationData.Name);
         Assert.Equal(-0.13, data.LocationData.Longitude, 3);
+
+        var tz = Environment.GetEnvironmentVariable("TZ");
+        Env("TZ", "Asia/Kolkata");
+        TimeZoneInfo.ClearCachedData();
+        try { Assert.Equal(5.5f, Parse(ForecastXml(new DateTime(2024, 6, 21), i => Slot("10"))).data.LocationData.UTC); }
+        finally { Env("TZ", tz); TimeZoneInfo.ClearCachedData(); }
     }
 
     [Theory]
@@ -176,6 +182,7 @@ public class RuleTests : AppTest
         var card = data.WeatherDaysList[1].WeatherCardsList[2];
         card.Temperature = -7;
         card.WindSpeed = 12.5f;
+        card.WindGusts = 17.5f;
         card.WindDirection = "NNE";
         card.Pressure = 1013.5f;
         card.Humidity = 77;
@@ -192,7 +199,7 @@ public class RuleTests : AppTest
         return new[] { string.Join("|", data.UpdateTime, l.Name, l.Country, l.Latitude, l.Longitude, l.UTC) }
             .Concat(data.WeatherDaysList.Select(d => string.Join("|", d.DayDate, d.SunriseTime, d.SunsetTime)))
             .Concat(data.WeatherDaysList.SelectMany(d => d.WeatherCardsList).Select(c => string.Join("|", c.Date, c.DayTime, c.Temperature,
-                c.WindSpeed, c.WindDirection, c.Pressure, c.Humidity, c.Description, c.CloudType, c.PrecipitationType, c.IsLighting)));
+                c.WindSpeed, c.WindGusts, c.WindDirection, c.Pressure, c.Humidity, c.Description, c.CloudType, c.PrecipitationType, c.IsLighting)));
     }
 
     [Fact]
@@ -205,15 +212,13 @@ public class RuleTests : AppTest
     }
 
     [Fact]
-    public void Json_SavedCardThatFailsToParse_ComesBackNullInItsPlace()
+    public void Json_SavedCardThatFailsToParse_IsLeftOut()
     {
         var text = WeatherDataJSONTool.WeatherDataToJSON(Forecast(DateTime.Now)).toString();
         int at = text.IndexOf("\"daytime\":\"Morning\"");
         text = text.Substring(0, at) + "\"daytime\":\"Dawn\"" + text.Substring(at + 19);
         var cards = WeatherDataJSONTool.ParseJSONToWeatherData(new JSONObject(text)).WeatherDaysList[0].WeatherCardsList;
-        Assert.Equal(4, cards.Count);
-        Assert.Null(cards[1]);
-        Assert.All(new[] { 0, 2, 3 }, i => Assert.NotNull(cards[i]));
+        Assert.Equal(new[] { DayTime.Night, DayTime.Day, DayTime.Evening }, cards.Select(c => c.DayTime));
     }
 
     [Fact]
