@@ -6,7 +6,7 @@ public abstract class BaseWeatherProvider
 {
 	public abstract IEnumerator GetFindCityListByString(string LocationName, CityListCallback callback);
 
-	public abstract IEnumerator GetWeatherForecastByCorrditanes(float latitude, float longitude
+	public abstract IEnumerator GetWeatherForecastByCoordinates(float latitude, float longitude
 		, UnityAction<bool, WeatherData> resultAction);
 
 	public abstract IEnumerator GetTestWeatherForecast(WeatherDataCallback callback);

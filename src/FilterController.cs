@@ -24,12 +24,12 @@ using System.Linq;
 
         protected void Awake()
         {
-            MonoSingleton<GlobalEventSystem>.Instance.OnDrag += OnChangeRayTimeRatio;
+            MonoSingleton<GlobalEventSystem>.Instance.OnDrag += OnChangeDayTimeRatio;
             MonoSingleton<GlobalEventSystem>.Instance.OnUpdateWeatherCard += UpdateUI;
             MonoSingleton<GlobalEventSystem>.Instance.OnUpdateUI += UpdateUI;
         }
 
-        public void OnChangeRayTimeRatio(float dragDelta)
+        public void OnChangeDayTimeRatio(float dragDelta)
         {
             CurrentRatio += dragDelta * 0.25f;
             CurrentRatio = Mathf.Clamp(CurrentRatio, CurrentClampValue.MinValue, CurrentClampValue.MaxValue);
@@ -44,7 +44,7 @@ using System.Linq;
             {
              var ratioDelta = Mathf.Lerp(oldDayTimeRation, CurrentDayTimeRatio.Ratio, t) - CurrentRatio;
              t += 2f * Time.deltaTime;
-             OnChangeRayTimeRatio(ratioDelta);
+             OnChangeDayTimeRatio(ratioDelta);
              yield return new WaitForEndOfFrame();
 	        } while (Math.Abs(CurrentRatio - CurrentDayTimeRatio.Ratio) > 0.01f);
             yield return null;

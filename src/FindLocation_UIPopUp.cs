@@ -71,7 +71,7 @@ public class FindLocation_UIPopUp : BaseUIPopUp
             case "LOCATION_FOUND":
                 float first = Input.location.lastData.latitude;
                 float second = Input.location.lastData.longitude;
-                ProviderManager.Instance.GetWeatherForecastByCoortinates(first, second, WeatherManager.Instance.CallbackToUpdateWeatherData);
+                ProviderManager.Instance.GetWeatherForecastByCoordinates(first, second, WeatherManager.Instance.CallbackToUpdateWeatherData);
                 HideLoadingSpinner();
                 UIManager.Instance.HideActivePopUp();
                 break;

@@ -85,7 +85,7 @@ public class OpenWeatherMap_Provider : BaseWeatherProvider
 		return retVal;
 	}
 
-	public override IEnumerator GetWeatherForecastByCorrditanes(float latitude, float longitude
+	public override IEnumerator GetWeatherForecastByCoordinates(float latitude, float longitude
 		, UnityAction<bool, WeatherData> resultAction)
 	{
 		string lat = "?lat=" + latitude.ToString(CultureInfo.InvariantCulture);

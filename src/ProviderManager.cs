@@ -16,13 +16,13 @@ public class ProviderManager : MonoSingleton<ProviderManager>
 	public void GetWeatherForecastByCoordinates(LocationData info, UnityAction<bool, WeatherData> callback)
 	{
 		StopAllCoroutines();
-		StartCoroutine(CurrentWeatherProvider.GetWeatherForecastByCorrditanes(info.Latitude, info.Longitude, callback));
+		StartCoroutine(CurrentWeatherProvider.GetWeatherForecastByCoordinates(info.Latitude, info.Longitude, callback));
 	}
 
-	public void GetWeatherForecastByCoortinates(float latitude, float longitude, UnityAction<bool, WeatherData> callback)
+	public void GetWeatherForecastByCoordinates(float latitude, float longitude, UnityAction<bool, WeatherData> callback)
 	{
 		StopAllCoroutines();
-		StartCoroutine(CurrentWeatherProvider.GetWeatherForecastByCorrditanes(latitude, longitude, callback));
+		StartCoroutine(CurrentWeatherProvider.GetWeatherForecastByCoordinates(latitude, longitude, callback));
 	}
 
 	public void GetTestWeatherForecast(WeatherDataCallback callback)

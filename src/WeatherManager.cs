@@ -70,7 +70,7 @@ public class WeatherManager : MonoSingleton<WeatherManager>
 
     public void RefreshCurrentWeatherForecast(LocationData locationData)
     {
-        MonoSingleton<ProviderManager>.Instance.GetWeatherForecastByCoortinates(locationData.Latitude, locationData.Longitude,OnWeatherDataLoadAction);
+        MonoSingleton<ProviderManager>.Instance.GetWeatherForecastByCoordinates(locationData.Latitude, locationData.Longitude,OnWeatherDataLoadAction);
     }
 
     /// <summary>

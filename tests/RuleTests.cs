@@ -37,7 +37,7 @@ public class RuleTests : AppTest
         WeatherData data = null;
         Serve(body, () =>
         {
-            ProviderManager.Instance.GetWeatherForecastByCoortinates(51.5f, -0.13f, (r, d) => { ok = r; data = d; });
+            ProviderManager.Instance.GetWeatherForecastByCoordinates(51.5f, -0.13f, (r, d) => { ok = r; data = d; });
             Engine.Run(1);
         });
         return (ok, data);
