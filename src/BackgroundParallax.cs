@@ -59,11 +59,11 @@ using UnityEngine;
         {
             var t = 0f;
             t += 2f * Time.deltaTime;
-            var oldDayTimeRation = CurrentDayTimeRatio;
+            var oldDayTimeRatio = CurrentDayTimeRatio;
 
             do
             {
-                var ratioDelta = Mathf.Lerp(oldDayTimeRation, CurrentDayTimeData.DayTimeRatio, t) - CurrentDayTimeRatio;
+                var ratioDelta = Mathf.Lerp(oldDayTimeRatio, CurrentDayTimeData.DayTimeRatio, t) - CurrentDayTimeRatio;
                 t += 2f * Time.deltaTime;
                 OnChangeDayTimeRatio(ratioDelta);
                 yield return new WaitForEndOfFrame();

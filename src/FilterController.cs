@@ -39,10 +39,10 @@ using System.Linq;
         public IEnumerator ChangeRatioCoroutine()
         {
             var t = 0f;
-            var oldDayTimeRation = CurrentRatio;
+            var oldRatio = CurrentRatio;
             do
             {
-             var ratioDelta = Mathf.Lerp(oldDayTimeRation, CurrentDayTimeRatio.Ratio, t) - CurrentRatio;
+             var ratioDelta = Mathf.Lerp(oldRatio, CurrentDayTimeRatio.Ratio, t) - CurrentRatio;
              t += 2f * Time.deltaTime;
              OnChangeDayTimeRatio(ratioDelta);
              yield return new WaitForEndOfFrame();

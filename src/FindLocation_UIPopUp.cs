@@ -69,9 +69,9 @@ public class FindLocation_UIPopUp : BaseUIPopUp
         switch (result)
         {
             case "LOCATION_FOUND":
-                float first = Input.location.lastData.latitude;
-                float second = Input.location.lastData.longitude;
-                ProviderManager.Instance.GetWeatherForecastByCoordinates(first, second, WeatherManager.Instance.CallbackToUpdateWeatherData);
+                float latitude = Input.location.lastData.latitude;
+                float longitude = Input.location.lastData.longitude;
+                ProviderManager.Instance.GetWeatherForecastByCoordinates(latitude, longitude, WeatherManager.Instance.CallbackToUpdateWeatherData);
                 HideLoadingSpinner();
                 UIManager.Instance.HideActivePopUp();
                 break;

@@ -36,7 +36,7 @@ public class LastUpdateTimePanel : MonoBehaviour,IUIUpdatable
     {
         LastUpdateDate.text = GetLastUpdateDate();
     }
-    [ContextMenu("sdfsdf")]
+    [ContextMenu("GetLastUpdateDate")]
     public string GetLastUpdateDate()
     {
         string result = string.Empty;
@@ -52,22 +52,22 @@ public class LastUpdateTimePanel : MonoBehaviour,IUIUpdatable
         var updateTime = CurrentData.UpdateTime;
 
         // Measured against the local DateTime.Now, so UpdateTime is compared in local clock time.
-        double TimeOffset = (DateTime.Now - updateTime).TotalSeconds;
+        double secondsSinceUpdate = (DateTime.Now - updateTime).TotalSeconds;
 
-        if (TimeOffset < 60)
+        if (secondsSinceUpdate < 60)
         {
             result = "less minute";
         }
         else
         {
             // Examples: 200 s gives "3 min", 3590 s rounds to "60 min" and 7000 s gives "2 hr".
-            if (TimeOffset/60 < 60)
+            if (secondsSinceUpdate/60 < 60)
             {
-                result = Mathf.RoundToInt((float)(TimeOffset / 60)) + " min";
+                result = Mathf.RoundToInt((float)(secondsSinceUpdate / 60)) + " min";
             }
             else
             {
-                result = Mathf.RoundToInt((float)(TimeOffset / (60 * 60))) + " hr";
+                result = Mathf.RoundToInt((float)(secondsSinceUpdate / (60 * 60))) + " hr";
             }
         }
 

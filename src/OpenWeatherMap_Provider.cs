@@ -116,12 +116,12 @@ public class OpenWeatherMap_Provider : BaseWeatherProvider
 
 		try
 		{
-			XmlNodeList xmlFourlyForecast = xmlDocument.GetElementsByTagName("time");
-			List<XmlNode> hourlyForecastList = aWeatherTools.ConvertXmlNodeListToList(xmlFourlyForecast);
+			XmlNodeList xmlHourlyForecast = xmlDocument.GetElementsByTagName("time");
+			List<XmlNode> hourlyForecastList = aWeatherTools.ConvertXmlNodeListToList(xmlHourlyForecast);
 
 			if(hourlyForecastList == null || hourlyForecastList.Count == 0)
 			{
-				LogCollector.LogMessage("Hourly forecast lenght is:" + xmlFourlyForecast.Count);
+				LogCollector.LogMessage("Hourly forecast lenght is:" + xmlHourlyForecast.Count);
 				resultAction(false, null);
 
 				yield break;
@@ -165,11 +165,11 @@ public class OpenWeatherMap_Provider : BaseWeatherProvider
 
 				while(currentHourlyForecastIndex < hourlyForecastList.Count)
 				{
-					WeatherCard weaterCard = ParseNodeToWeatherCard(hourlyForecastList[currentHourlyForecastIndex]);
-					weatherDays[i].DayDate = weaterCard.Date;
-					weatherDays[i].AddCard(weaterCard);
+					WeatherCard weatherCard = ParseNodeToWeatherCard(hourlyForecastList[currentHourlyForecastIndex]);
+					weatherDays[i].DayDate = weatherCard.Date;
+					weatherDays[i].AddCard(weatherCard);
 					currentHourlyForecastIndex += 2;
-					if(weaterCard.DayTime == DayTime.Evening)
+					if(weatherCard.DayTime == DayTime.Evening)
 					{
 						break;
 					}

@@ -67,9 +67,9 @@ public class PersistentDataTool
         }
         
         LogCollector.LogMessage(persistentDataPath + name);
-        FileStream locationStorageStram = new FileStream(persistentDataPath + name, FileMode.Create, FileAccess.Write);
-        locationStorageStram.Write(data, 0, data.Length);
-        locationStorageStram.Close(); 
+        FileStream fileStream = new FileStream(persistentDataPath + name, FileMode.Create, FileAccess.Write);
+        fileStream.Write(data, 0, data.Length);
+        fileStream.Close(); 
     }
 
     private static JSONObject TryLoadFromFileWith_ISO_8859_1(string fileName)
@@ -96,10 +96,10 @@ public class PersistentDataTool
         }
 
         LogCollector.LogMessage(persistentDataPath + name);
-        FileStream locationStorageStram = new FileStream(persistentDataPath + name
+        FileStream fileStream = new FileStream(persistentDataPath + name
                                               , FileMode.Create, FileAccess.Write);
 
-		StreamWriter writer = new StreamWriter(locationStorageStram, Encoding.GetEncoding("ISO-8859-1"));
+		StreamWriter writer = new StreamWriter(fileStream, Encoding.GetEncoding("ISO-8859-1"));
 		writer.Write(str);
         writer.Close();
     }

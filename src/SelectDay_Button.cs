@@ -33,19 +33,19 @@ public class SelectDay_Button : MonoBehaviour
         WeatherCard dayWeatherCard = weatherDay.GetWeatherCard(DayTime.Day);
         WeatherCard nightWeatherCard = weatherDay.GetWeatherCard(DayTime.Night);
 
-        string firstString = LocalizationWeather.Instance.GetTextByString("NA");
-        string secondString = LocalizationWeather.Instance.GetTextByString("NA");
-        string gradus = "°";
+        string dayTemperature = LocalizationWeather.Instance.GetTextByString("NA");
+        string nightTemperature = LocalizationWeather.Instance.GetTextByString("NA");
+        string degreeSign = "°";
         if (dayWeatherCard != null)
         {
-            firstString = (dayWeatherCard.GetTemperature() > 0) ? '+'+dayWeatherCard.GetTemperature().ToString() : dayWeatherCard.GetTemperature().ToString();
+            dayTemperature = (dayWeatherCard.GetTemperature() > 0) ? '+'+dayWeatherCard.GetTemperature().ToString() : dayWeatherCard.GetTemperature().ToString();
         }
         if (nightWeatherCard != null)
         {
-            secondString = (nightWeatherCard.GetTemperature() > 0) ? '+' + nightWeatherCard.GetTemperature().ToString() : nightWeatherCard.GetTemperature().ToString();
+            nightTemperature = (nightWeatherCard.GetTemperature() > 0) ? '+' + nightWeatherCard.GetTemperature().ToString() : nightWeatherCard.GetTemperature().ToString();
         }
 
-        TemperatureForecastText.text = string.Format("{0}{2} / {1}{2}", firstString, secondString, gradus);
+        TemperatureForecastText.text = string.Format("{0}{2} / {1}{2}", dayTemperature, nightTemperature, degreeSign);
     }
 
     public void OnButtonPress(int dayIndex)

@@ -117,17 +117,17 @@ using UnityEngine;
 
         public void CalculateOpenWeatherCondition(string number)
         {
-            var weaterCodeInt = Int32.Parse(number);
+            var weatherCode = Int32.Parse(number);
 
-            if (weaterCodeInt == 800 || weaterCodeInt == 801 || weaterCodeInt == 802)
+            if (weatherCode == 800 || weatherCode == 801 || weatherCode == 802)
                 IsSunny = true;
             else
                 IsSunny = false;
 
-            if (weaterCodeInt >= 200 && weaterCodeInt <= 232)
+            if (weatherCode >= 200 && weatherCode <= 232)
                 IsLighting = true;
 
-            if (weaterCodeInt == 741)
+            if (weatherCode == 741)
                 IsFog = true;
         }
 

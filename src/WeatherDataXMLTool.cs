@@ -34,7 +34,7 @@ public class WeatherDataXMLTool
         return output;
     }
 
-    public static XmlDocument ConvertDataInXML1(WeatherData data)
+    public static XmlDocument ConvertDataInXMLWithEndTags(WeatherData data)
     {
         XmlDocument output = new XmlDocument();
         output.AppendChild(output.CreateXmlDeclaration("1.0", "UTF-8", null));

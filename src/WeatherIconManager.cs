@@ -14,17 +14,17 @@ public class WeatherIconManager : MonoSingleton<WeatherIconManager>
 
     public Sprite GetDayIcon(WeatherDay day)
     {
-        Sprite tmp = iconNA;
+        Sprite icon = iconNA;
 
         // Falls back to the first non-null card when the day has no Day-time card.
         WeatherCard card = day == null ? null : day.GetWeatherCard(DayTime.Day) ?? day.GetFirstNotNullableCard();
 
         if (day != null && card != null)
         {
-            tmp = GetIcon(card);
+            icon = GetIcon(card);
         }
 
-        return tmp;
+        return icon;
     }
 
 

@@ -135,13 +135,13 @@ public class WeatherManager : MonoSingleton<WeatherManager>
             {
                 foreach (var card in day.WeatherCardsList)
                 {
-                    // Despite its name, ms is the gap in minutes (milliseconds divided by 60000),
-                    // measured against local DateTime.Now.
-                    double ms = Math.Abs(new TimeSpan(DateTime.Now.Ticks).TotalMilliseconds - new TimeSpan(card.Date.Ticks).TotalMilliseconds) / (60 * 1000);
+                    // The gap in minutes (milliseconds divided by 60000), measured against local
+                    // DateTime.Now.
+                    double minutes = Math.Abs(new TimeSpan(DateTime.Now.Ticks).TotalMilliseconds - new TimeSpan(card.Date.Ticks).TotalMilliseconds) / (60 * 1000);
                     bool isPastTime = card.Date.Ticks < DateTime.Now.Ticks;
-                        if (ms < minTimeSpan && isPastTime)    
+                        if (minutes < minTimeSpan && isPastTime)    
                         {
-                            minTimeSpan = ms;
+                            minTimeSpan = minutes;
                             weatherCard = card;
                             weatherDay = day;
                         }
