@@ -19,7 +19,7 @@ public class BaseDraggablePanel : MonoBehaviour, IBeginDragHandler, IDragHandler
 
 	void Start () {
         SetPanelMover();
-        ((transform as RectTransform)).anchoredPosition = new Vector2(
+        (transform as RectTransform).anchoredPosition = new Vector2(
             (transform as RectTransform).anchoredPosition.x, DefaultPos);
     }
 

@@ -64,7 +64,6 @@ public class OpenWeatherMap_Provider : BaseWeatherProvider
 
 	private string ParseLocationNameForFind(string locationName)
 	{
-		string retVal = locationName;
 		StringBuilder sb = new StringBuilder();
 		List<char> wordBuffer = locationName.ToCharArray().ToList();
 		wordBuffer[0] = char.ToUpper(wordBuffer[0]);
@@ -81,8 +80,7 @@ public class OpenWeatherMap_Provider : BaseWeatherProvider
 			}
 		}
 
-		retVal = sb.ToString();
-		return retVal;
+		return sb.ToString();
 	}
 
 	public override IEnumerator GetWeatherForecastByCoordinates(float latitude, float longitude

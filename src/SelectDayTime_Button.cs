@@ -28,9 +28,8 @@ public class SelectDayTime_Button : MonoBehaviour
 
     public void SetTemperatureForecastText(int temperature)
     {
-        int first = temperature;
-        string second = (first > 0) ? "+" : string.Empty;
-        TemperatureText.text = string.Format("{0}{1}°", second, first);
+        string sign = (temperature > 0) ? "+" : string.Empty;
+        TemperatureText.text = string.Format("{0}{1}°", sign, temperature);
     }
     public void OnPressButton(int dayTimeIndex)
     {

@@ -49,13 +49,13 @@ public class SettingsButton : MonoBehaviour
         switch (EnumName)
         {
             case "SpeedUnit":
-                textValue = MonoSingleton<LocalizationWeather>.Instance.GetSpeedUnits((SpeedUnit)MonoSingleton<UserSettings>.Instance.GetSpeedUnits());
+                textValue = MonoSingleton<LocalizationWeather>.Instance.GetSpeedUnits(MonoSingleton<UserSettings>.Instance.GetSpeedUnits());
                 break;
             case "TemperatureUnit":
-                textValue = MonoSingleton<LocalizationWeather>.Instance.GetTempteratureUnit((TemperatureUnit)MonoSingleton<UserSettings>.Instance.GetTemperatureUnits());
+                textValue = MonoSingleton<LocalizationWeather>.Instance.GetTempteratureUnit(MonoSingleton<UserSettings>.Instance.GetTemperatureUnits());
                 break;
             case "PressureUnit":
-                textValue = MonoSingleton<LocalizationWeather>.Instance.GetPressureUnits((PressureUnit)MonoSingleton<UserSettings>.Instance.GetPressureUnits());
+                textValue = MonoSingleton<LocalizationWeather>.Instance.GetPressureUnits(MonoSingleton<UserSettings>.Instance.GetPressureUnits());
                 break;
         }
 
@@ -80,15 +80,15 @@ public class SettingsButton : MonoBehaviour
         {
             case "SpeedUnit":
                 MonoSingleton<UserSettings>.Instance.SetSpeedUnits((SpeedUnit)System.Enum.Parse(enumType,newValue));
-                textValue = MonoSingleton<LocalizationWeather>.Instance.GetSpeedUnits((SpeedUnit)MonoSingleton<UserSettings>.Instance.GetSpeedUnits());
+                textValue = MonoSingleton<LocalizationWeather>.Instance.GetSpeedUnits(MonoSingleton<UserSettings>.Instance.GetSpeedUnits());
                 break;
             case "TemperatureUnit":
                  MonoSingleton<UserSettings>.Instance.SetTemperatureUnits((TemperatureUnit)System.Enum.Parse(enumType, newValue));
-                textValue = MonoSingleton<LocalizationWeather>.Instance.GetTempteratureUnit((TemperatureUnit)MonoSingleton<UserSettings>.Instance.GetTemperatureUnits());
+                textValue = MonoSingleton<LocalizationWeather>.Instance.GetTempteratureUnit(MonoSingleton<UserSettings>.Instance.GetTemperatureUnits());
                 break;
             case "PressureUnit":
                 MonoSingleton<UserSettings>.Instance.SetPreassureUnits((PressureUnit)System.Enum.Parse(enumType, newValue));
-                textValue = MonoSingleton<LocalizationWeather>.Instance.GetPressureUnits((PressureUnit)MonoSingleton<UserSettings>.Instance.GetPressureUnits());
+                textValue = MonoSingleton<LocalizationWeather>.Instance.GetPressureUnits(MonoSingleton<UserSettings>.Instance.GetPressureUnits());
                 break;
         }
 

@@ -38,12 +38,12 @@ public class TopPanelPanel : MonoBehaviour,IUIUpdatable
     public void UpdateWindText(WeatherCard weatherCard)
     {
         // Two lines: wind direction on top, then speed followed by the localized speed unit label.
-        WindText.text = weatherCard == null ? "-" : weatherCard.WindDirection + "\n" + weatherCard.GetWind() + " " + MonoSingleton<LocalizationWeather>.Instance.GetSpeedUnits((SpeedUnit)MonoSingleton<UserSettings>.Instance.GetSpeedUnits());
+        WindText.text = weatherCard == null ? "-" : weatherCard.WindDirection + "\n" + weatherCard.GetWind() + " " + MonoSingleton<LocalizationWeather>.Instance.GetSpeedUnits(MonoSingleton<UserSettings>.Instance.GetSpeedUnits());
     }
 
     public void UpdatePressureText(WeatherCard weatherCard)
     {
-        PressureText.text = weatherCard == null ? "-" : weatherCard.GetPressure()+"\n"+MonoSingleton<LocalizationWeather>.Instance.GetPressureUnits((PressureUnit)MonoSingleton<UserSettings>.Instance.GetPressureUnits());
+        PressureText.text = weatherCard == null ? "-" : weatherCard.GetPressure()+"\n"+MonoSingleton<LocalizationWeather>.Instance.GetPressureUnits(MonoSingleton<UserSettings>.Instance.GetPressureUnits());
     }
 
     public void UpdateSunsetSunriseText(WeatherCard weatherCard)

@@ -101,8 +101,7 @@ public class WeatherDataJSONTool
         JSONArray weatherDaysJsonArray = (JSONArray)(jsonObject.get("weatherdays"));
         for (int i = 0; i < weatherDaysJsonArray.Count(); i++)
         {
-            var dayJson = weatherDaysJsonArray.get(i);
-            JSONObject weatherDayJsonObject = (JSONObject) dayJson;
+            JSONObject weatherDayJsonObject = (JSONObject) weatherDaysJsonArray.get(i);
             WeatherDay weatherDay = ParseWeatherDayFromJSON(weatherDayJsonObject);
             weatherDaysList.Add(weatherDay);
         }
@@ -140,23 +139,22 @@ public class WeatherDataJSONTool
     {
         WeatherDay wd = new WeatherDay();
 
-        string testDate = (string) jsonObject.get("date");
+        string dateString = (string) jsonObject.get("date");
         string sunrise = (string) jsonObject.get("sunrise");
         string sunset = (string) jsonObject.get("sunset");
         JSONArray weatherCardsJsonArray = (JSONArray) jsonObject.get("weathercards");
         List<WeatherCard> weatherCards = new List<WeatherCard>();
         for (int i = 0; i < weatherCardsJsonArray.Count(); i++)
         {
-            var weatherDayJson = weatherCardsJsonArray.get(i);
-            JSONObject jsonObject1 = (JSONObject) weatherDayJson;
+            JSONObject weatherCardJsonObject = (JSONObject) weatherCardsJsonArray.get(i);
             // A card that fails to parse comes back null and is left out of the day's list.
-            WeatherCard parseWeatherCardFromJSON = ParseWeatherCardFromJSON(jsonObject1);
-            if (parseWeatherCardFromJSON != null)
-                weatherCards.Add(parseWeatherCardFromJSON);
+            WeatherCard weatherCard = ParseWeatherCardFromJSON(weatherCardJsonObject);
+            if (weatherCard != null)
+                weatherCards.Add(weatherCard);
         }
         wd.WeatherCardsList = weatherCards;
         // The day's date is parsed after its cards, and a bad date throws out of this method.
-        wd.DayDate = DateTime.ParseExact(testDate, TIME_FORMAT, CultureInfo.InvariantCulture);
+        wd.DayDate = DateTime.ParseExact(dateString, TIME_FORMAT, CultureInfo.InvariantCulture);
         wd.SunriseTime = sunrise;
         wd.SunsetTime = sunset;
         return wd;
