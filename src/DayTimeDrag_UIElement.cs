@@ -5,8 +5,6 @@ public class DayTimeDrag_UIElement : MonoBehaviour, IBeginDragHandler, IEndDragH
 {
     public float DragLenght;
 
-    public DayTimeDrag_UIElement(){}
-
     public void OnDrag(PointerEventData eventData)
     {
         DragLenght += eventData.delta.x;

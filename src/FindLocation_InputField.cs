@@ -6,8 +6,6 @@ public class FindLocation_InputField : MonoBehaviour {
     public InputField InputField;
     public Button ClearTextButton;
 
-    public FindLocation_InputField(){}
-
     public void Start () {
         ClearTextButton.onClick.AddListener(() =>
         {

@@ -6,8 +6,6 @@ public class HidePreviousLayer_Image : MonoBehaviour {
     public Image HideImage;
     public float ShowAlphaValue;
 
-    public HidePreviousLayer_Image(){}
-
     public void SwitchImage(bool switchParam)
     {
         float alphaValue = switchParam ? ShowAlphaValue : 0f;

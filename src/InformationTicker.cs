@@ -6,8 +6,6 @@ public class InformationTicker : MonoBehaviour, IUIUpdatable
     public Animator TextAnimator;
     public Text DescriptionText;
 
-    public InformationTicker(){}
-
 	public void Awake () 
     {
         DescriptionText.text = string.Empty;

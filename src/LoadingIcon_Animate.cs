@@ -6,8 +6,6 @@ public class LoadingIcon_Animate : MonoBehaviour
     public Image LoadingImage;
     public Animator Animator;
 
-    public LoadingIcon_Animate(){}
-
     public void StartAnimation()
     {
         Animator.SetTrigger("Start");

@@ -6,8 +6,6 @@ public class LocationName_Button : MonoBehaviour, IUIUpdatable
 {
     public Text LocationNameText;
 
-    public LocationName_Button(){}
-
     public void Start()
     {
         MonoSingleton<GlobalEventSystem>.Instance.OnUpdateUI += UpdateUI;

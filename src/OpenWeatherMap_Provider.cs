@@ -11,11 +11,6 @@ using UnityEngine.Events;
 
 public class OpenWeatherMap_Provider : BaseWeatherProvider
 {	
-    public OpenWeatherMap_Provider()
-	{
-
-	}
-
 	public override IEnumerator GetFindCityListByString(string LocationName
 		, CityListCallback callback)
 	{

@@ -7,8 +7,6 @@ public class ReporterGUI : MonoBehaviour
 {
 	private Reporter reporter;
 	
-	public ReporterGUI() {}
-
 	void Awake()
 	{
 		this.reporter = gameObject.GetComponent<Reporter>();

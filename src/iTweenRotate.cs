@@ -3,7 +3,6 @@ using UnityEngine;
 public class iTweenRotate : MonoBehaviour {
     public Vector3 Rotation;
     public float Duration;
-    public iTweenRotate(){}
 	public void Rotate () {
         iTween.RotateAdd(gameObject, Rotation, Duration);
 	}
